@@ -85,7 +85,11 @@ namespace SELNERIO
 			drpCata1.DisplayMember = "cata_text";
 			drpCata1.DataSource = dtCata1;
 			
-			System.Diagnostics.Process.Start("http://www.linkcollector.example/"); 
+			try
+			{
+				System.Diagnostics.Process.Start("http://www.linkcollector.example/"); 
+			}
+			catch{}
 		}
 		
 		// 选择一级分类
