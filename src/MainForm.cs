@@ -526,12 +526,9 @@ namespace SELNERIO
 				fileDialog.DefaultExt = "txt";
 				fileDialog.Filter = "文本文件|*.txt";
 				fileDialog.FileName = fileName;
-				fileDialog.ShowDialog();
+				// A cancelled dialog writes nothing.
+				if(fileDialog.ShowDialog() != DialogResult.OK) return;
 				url = fileDialog.FileName;
-				
-				// The preset name has no drive letter, so a cancelled dialog leaves a name without
-				// ':' and nothing is written.
-				if(url.IndexOf(":")<0) return;
 				
 				string result = "";
 				for(int i=0; i<dg.Rows.Count; i++)
