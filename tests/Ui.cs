@@ -46,7 +46,7 @@ namespace SELNERIO.Tests
 		
 		static void HandleDialogs()
 		{
-			foreach(Form f in new List<Form>(Application.OpenForms.Cast()))
+			foreach(Form f in new System.Collections.ArrayList(Application.OpenForms))
 			{
 				if(f is MainForm || !f.Visible || seen.Contains(f)) continue;
 				seen.Add(f);
@@ -61,11 +61,6 @@ namespace SELNERIO.Tests
 					OnFileDialog(f);
 				}
 			}
-		}
-		
-		static IEnumerable<Form> Cast(this FormCollection forms)
-		{
-			foreach(Form f in forms) yield return f;
 		}
 		
 		public static void PumpUntil(Func<bool> done)
