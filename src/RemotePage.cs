@@ -42,20 +42,28 @@ namespace SELNERIO
             string responseHtml;
             //如果是压缩后，要解压
             Stream stream = null;
-            // Only gzip is unpacked; a deflate reply, though requested above, is read as raw
-            // bytes.
             if (response.ContentEncoding == "gzip")
             {
                 System.IO.Compression.GZipStream GZipStream = new System.IO.Compression.GZipStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
                 stream = GZipStream;
+            }
+            else if (response.ContentEncoding == "deflate")
+            {
+                stream = new System.IO.Compression.DeflateStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
             }
             else
             {
                 stream = response.GetResponseStream();
             }
             // GetEncoding throws for an unknown name; the server's declared charset is ignored.
-            responseHtml = new StreamReader(stream, Encoding.GetEncoding(strEncode)).ReadToEnd();
-            response.Close();
+            try
+            {
+                responseHtml = new StreamReader(stream, Encoding.GetEncoding(strEncode)).ReadToEnd();
+            }
+            finally
+            {
+                response.Close();
+            }
             return responseHtml;
 
         }
@@ -87,16 +95,20 @@ namespace SELNERIO
                     request.Referer = strReffer;
                 }
                 request.ContentType = "application/x-www-form-urlencoded";
-                // This count is taken in characters before UTF-8 encoding, so it differs from the
-                // byte count for non-ASCII data.
-                request.Headers.Add("ContentLength", strPostData.Length.ToString());
+                request.ContentLength = Encoding.UTF8.GetByteCount(strPostData);
                 request.Timeout = 10000;
                 // The body is always UTF-8 regardless of strEncode, which only governs decoding
                 // the reply.
                 byte[] btBodys = Encoding.UTF8.GetBytes(strPostData);
                 Stream stream = request.GetRequestStream();
-                stream.Write(btBodys, 0, btBodys.Length);
-                stream.Close();
+                try
+                {
+                    stream.Write(btBodys, 0, btBodys.Length);
+                }
+                finally
+                {
+                    stream.Close();
+                }
 
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string responseHtml;
@@ -107,12 +119,22 @@ namespace SELNERIO
                     System.IO.Compression.GZipStream GZipStream = new System.IO.Compression.GZipStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
                     steamResponse = GZipStream;
                 }
+                else if (response.ContentEncoding == "deflate")
+                {
+                    steamResponse = new System.IO.Compression.DeflateStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
+                }
                 else
                 {
                     steamResponse = response.GetResponseStream();
                 }
-                responseHtml = new StreamReader(steamResponse, Encoding.GetEncoding(strEncode)).ReadToEnd();
-                response.Close();
+                try
+                {
+                    responseHtml = new StreamReader(steamResponse, Encoding.GetEncoding(strEncode)).ReadToEnd();
+                }
+                finally
+                {
+                    response.Close();
+                }
                 return responseHtml;
             }
             catch

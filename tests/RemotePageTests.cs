@@ -9,7 +9,7 @@ namespace SELNERIO.Tests
 	public class RemotePageTests
 	{
 		[Fact]
-		public void GetDecodesPlainAndGzippedBodiesAndFollowsRedirects()
+		public void GetDecodesPlainGzippedAndDeflatedBodiesAndFollowsRedirects()
 		{
 			string url = "http://www.meilishuo.com/aj/getGoods/catalog?frame=0&page=0&word=txu&cata_id=1";
 			Assert.StartsWith("{\"catalog\": {\"totalNum\": 8,", RemotePage.GetHtmlByHttpWebRequest(ref url, "utf-8"));
@@ -17,6 +17,8 @@ namespace SELNERIO.Tests
 			string page = RemotePage.GetHtmlByHttpWebRequest(ref url, "http://www.meilishuo.com/", "gbk");
 			Assert.Equal("http://item.taobao.com/item.htm?id=21004&ali_trackid=1_76b6", url);
 			Assert.Contains("<title>商品 ", page);
+			url = "http://www.meilishuo.com/share/1001";
+			Assert.StartsWith("<html><body><h1>纯棉短袖T恤</h1>", RemotePage.GetHtmlByHttpWebRequest(ref url, "utf-8"));
 		}
 		
 		[Fact]
@@ -31,8 +33,11 @@ namespace SELNERIO.Tests
 				HttpListenerContext context = listener.GetContext();
 				body = new StreamReader(context.Request.InputStream).ReadToEnd();
 				byte[] reply = Encoding.GetEncoding("gbk").GetBytes("收到 " + body);
-				context.Response.OutputStream.Write(reply, 0, reply.Length);
-				context.Response.Close();
+				context.Response.AddHeader("Content-Encoding", "deflate");
+				using(Stream packed = new System.IO.Compression.DeflateStream(context.Response.OutputStream, System.IO.Compression.CompressionMode.Compress))
+				{
+					packed.Write(reply, 0, reply.Length);
+				}
 			});
 			server.Start();
 			try

@@ -2,7 +2,7 @@
 s.click jump and click pages, the stores' item pages), served as an HTTP proxy on 127.0.0.1.
 Every reply is computed from goods.tsv beside this file; anything it doesn't name is a 404.
 Usage: python3 server.py [PORT]   (0 picks a free port; the port is printed on the first line)"""
-import gzip, json, os, sys
+import gzip, json, os, sys, zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qs, urlsplit
 
@@ -18,15 +18,15 @@ def js_escape(s):  # JavaScript's escape()
 
 
 class Handler(BaseHTTPRequestHandler):
-    def reply(self, code, body, charset="utf-8", packed=False, location=None):
+    def reply(self, code, body, charset="utf-8", packed=None, location=None):  # packed: gzip or (raw) deflate
         data = body.encode(charset)
         self.send_response(code)
         self.send_header("Content-Type", "text/html; charset=" + charset)
         if location:
             self.send_header("Location", location)
-        if packed and "gzip" in self.headers.get("Accept-Encoding", ""):
-            data = gzip.compress(data)
-            self.send_header("Content-Encoding", "gzip")
+        if packed and packed in self.headers.get("Accept-Encoding", ""):
+            data = gzip.compress(data) if packed == "gzip" else zlib.compress(data, wbits=-15)
+            self.send_header("Content-Encoding", packed)
         self.send_header("Content-Length", str(len(data)))
         self.end_headers()
         self.wfile.write(data)
@@ -41,10 +41,10 @@ class Handler(BaseHTTPRequestHandler):
             start = (int(q.get("page", 0)) * 6 + int(q.get("frame", 0))) * SLICE
             info = [{"url": "/share/" + g["id"], "twitter_id": "9" + g["id"], "ginfo": {"goods_id": g["id"],
                      "goods_title": g["title"], "goods_url": g["link"].replace("click:", "").strip("-"), "goods_price": g["price"]}} for g in found[start:start + SLICE]]
-            self.reply(200, json.dumps({"catalog": {"totalNum": len(found), "tInfo": info}}), packed=True)
+            self.reply(200, json.dumps({"catalog": {"totalNum": len(found), "tInfo": info}}), packed="gzip")
         elif host == "www.meilishuo.com" and path.startswith("/share/") and g:
             buy = "" if g["link"] == "-" else '<a href="http://s.click.taobao.com/jump/%s"><span>%s</span><span>去购买</span></a>' % (g["id"], g["price"])
-            self.reply(200, "<html><body><h1>%s</h1>\n%s</body></html>" % (g["title"], buy))
+            self.reply(200, "<html><body><h1>%s</h1>\n%s</body></html>" % (g["title"], buy), packed="deflate")
         elif host == "s.click.taobao.com" and path.startswith("/jump/") and g and g["link"] != "-":
             link = g["link"]
             if link.startswith("click:"):
