@@ -321,7 +321,8 @@ namespace SELNERIO
 					}
 				} // for
 				
-				if(countGet>=totalNum || countGet>=maxGetGoods)
+				// An empty page ends the crawl too, though totalNum is not reached.
+				if(countGet>=totalNum || countGet>=maxGetGoods || tInfo.Count==0)
 				{
 					break;
 				}
@@ -470,9 +471,13 @@ namespace SELNERIO
 			// bottom border lines.
 			if(e.RowIndex==-1 || e.ColumnIndex==-1)
 			{
-				e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(212,208,200)), e.CellBounds);
-				e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(128,128,128))), e.CellBounds.X+e.CellBounds.Width-1, e.CellBounds.Y, e.CellBounds.X+e.CellBounds.Width-1, e.CellBounds.Y+e.CellBounds.Height-1);
-				e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(128,128,128))), e.CellBounds.X, e.CellBounds.Y+e.CellBounds.Height-1, e.CellBounds.X+e.CellBounds.Width-1, e.CellBounds.Y+e.CellBounds.Height-1);
+				using(SolidBrush brush = new SolidBrush(Color.FromArgb(212,208,200)))
+				using(Pen pen = new Pen(Color.FromArgb(128,128,128)))
+				{
+					e.Graphics.FillRectangle(brush, e.CellBounds);
+					e.Graphics.DrawLine(pen, e.CellBounds.X+e.CellBounds.Width-1, e.CellBounds.Y, e.CellBounds.X+e.CellBounds.Width-1, e.CellBounds.Y+e.CellBounds.Height-1);
+					e.Graphics.DrawLine(pen, e.CellBounds.X, e.CellBounds.Y+e.CellBounds.Height-1, e.CellBounds.X+e.CellBounds.Width-1, e.CellBounds.Y+e.CellBounds.Height-1);
+				}
 				
 				if(e.RowIndex==-1)
 					e.PaintContent(e.CellBounds);
@@ -481,7 +486,8 @@ namespace SELNERIO
 					if(e.ColumnIndex==-1)
 					{
 						// Row numbers start at 1, so RowIndex 0 shows "1".
-						TextRenderer.DrawText(e.Graphics, (e.RowIndex+1).ToString(),  new Font("宋体",9), e.CellBounds, Color.FromArgb(0,0,0), TextFormatFlags.HorizontalCenter|TextFormatFlags.VerticalCenter);
+						using(Font font = new Font("宋体",9))
+							TextRenderer.DrawText(e.Graphics, (e.RowIndex+1).ToString(),  font, e.CellBounds, Color.FromArgb(0,0,0), TextFormatFlags.HorizontalCenter|TextFormatFlags.VerticalCenter);
 					}
 				}
 				

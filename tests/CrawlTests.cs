@@ -53,6 +53,18 @@ namespace SELNERIO.Tests
 		}
 		
 		[Fact]
+		public void CrawlEndsAtAnEmptyPageThoughTheTotalIsNotReached()
+		{
+			using(MainForm form = Ui.Open())
+			{
+				Ui.Get<ComboBox>(form, "drpCata3").SelectedIndex = 1;
+				Ui.Crawl(form);
+				Assert.Equal(new[]{"抓取程序已经完成。"}, Ui.Messages);
+				Assert.Equal(2, Rows(form).Count);
+			}
+		}
+		
+		[Fact]
 		public void SecondCrawlShowsHistoryWithStoredLinks()
 		{
 			using(MainForm form = Ui.Open())

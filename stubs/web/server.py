@@ -40,7 +40,7 @@ class Handler(BaseHTTPRequestHandler):
             found = [g for g in GOODS if g["cata_id"] == q.get("cata_id") and g["word"] == q.get("word")]
             start = (int(q.get("page", 0)) * 6 + int(q.get("frame", 0))) * SLICE
             info = [{"url": "/share/" + g["id"], "twitter_id": "9" + g["id"], "ginfo": {"goods_id": g["id"],
-                     "goods_title": g["title"], "goods_url": g["link"].replace("click:", "").strip("-"), "goods_price": g["price"]}} for g in found[start:start + SLICE]]
+                     "goods_title": g["title"], "goods_url": g["link"].replace("click:", "").strip("-"), "goods_price": g["price"]}} for g in [g for g in found if g["link"] != "x"][start:start + SLICE]]
             self.reply(200, json.dumps({"catalog": {"totalNum": len(found), "tInfo": info}}), packed="gzip")
         elif host == "www.meilishuo.com" and path.startswith("/share/") and g:
             buy = "" if g["link"] == "-" else '<a href="http://s.click.taobao.com/jump/%s"><span>%s</span><span>去购买</span></a>' % (g["id"], g["price"])
