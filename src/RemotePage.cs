@@ -44,8 +44,7 @@ namespace SELNERIO
             Stream stream = null;
             if (response.ContentEncoding == "gzip")
             {
-                System.IO.Compression.GZipStream GZipStream = new System.IO.Compression.GZipStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
-                stream = GZipStream;
+                stream = new System.IO.Compression.GZipStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
             }
             else if (response.ContentEncoding == "deflate")
             {
@@ -113,23 +112,22 @@ namespace SELNERIO
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string responseHtml;
                 //如果是压缩后，要解压
-                Stream steamResponse = null;
+                Stream streamResponse = null;
                 if (response.ContentEncoding == "gzip")
                 {
-                    System.IO.Compression.GZipStream GZipStream = new System.IO.Compression.GZipStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
-                    steamResponse = GZipStream;
+                    streamResponse = new System.IO.Compression.GZipStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
                 }
                 else if (response.ContentEncoding == "deflate")
                 {
-                    steamResponse = new System.IO.Compression.DeflateStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
+                    streamResponse = new System.IO.Compression.DeflateStream(response.GetResponseStream(), System.IO.Compression.CompressionMode.Decompress);
                 }
                 else
                 {
-                    steamResponse = response.GetResponseStream();
+                    streamResponse = response.GetResponseStream();
                 }
                 try
                 {
-                    responseHtml = new StreamReader(steamResponse, Encoding.GetEncoding(strEncode)).ReadToEnd();
+                    responseHtml = new StreamReader(streamResponse, Encoding.GetEncoding(strEncode)).ReadToEnd();
                 }
                 finally
                 {
