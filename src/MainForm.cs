@@ -299,7 +299,7 @@ namespace SELNERIO
 							}
 							
 							string s_url = ConvertTaobaoUrl(goURL_temp);
-							string itme_page = RemotePage.GetHtmlByHttpWebRequest(ref s_url, goURL_temp, "gbk");
+							string item_page = RemotePage.GetHtmlByHttpWebRequest(ref s_url, goURL_temp, "gbk");
 					
 							SaveUrl(goods_id, goods_title, s_url);
 							break;
@@ -447,7 +447,7 @@ namespace SELNERIO
 		{
 			url = url.Substring(url.IndexOf("?") + 1);
 			string[] url_segs = url.Split('?');
-			string query_string = url_segs[url.Split('?').Length - 1];
+			string query_string = url_segs[url_segs.Length - 1];
 			string[] parms = query_string.Split('&');
 			Hashtable htQuery = new Hashtable();
 			for (int i = 0; i < parms.Length; i++)
